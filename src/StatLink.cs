@@ -47,6 +47,8 @@ public class StatLink : MonoBehaviour
             recentUpdates = 0;
         }
 
+        //Tracking variables for recursive calls
+        lastUpdate = Time.renderedFrameCount;
 
         //Update the actual statistic logic
         if (oldVal > newVal)
@@ -61,9 +63,5 @@ public class StatLink : MonoBehaviour
             // on.
             stats.getStatObject(linkedStatId).value += (newVal - oldVal) * incRatio;
         }
-
-
-        //Tracking variables for recursive calls
-        lastUpdate = Time.renderedFrameCount;
     }
 }

@@ -153,6 +153,18 @@ public class StatLinkTests : SceneTest
         stat("hunger").value = 0;
         Assert.Equal(0, updates);
     }
+
+    [Fact]
+    public void loopOfTwoLinksIsCutWithAWarning()
+    {
+        addStat("a", 50);
+        addStat("b", 50);
+        link("a", "b", -1, -1);
+        link("b", "a", 1, 1);
+        Host.RunFrame(0.5f);
+        string warning = console(() => stat("a").value = 51);
+        Assert.Contains("Warning: you might've made an infinite loop.", warning);
+    }
 }
 
 public class StatThresholdBangTests : SceneTest
