@@ -19,8 +19,6 @@ namespace UnityEngine
                 return;
             }
             Component destroyed = (Component)obj;
-            if (!Host.live.Contains(destroyed))
-                return;
             Host.send(destroyed, "OnDestroy");
             Host.live.Remove(destroyed);
             destroyed.gameObject.components.Remove(destroyed);
