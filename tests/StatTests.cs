@@ -223,7 +223,10 @@ public class StatThresholdBangTests : SceneTest
 
 public class StatChangeSceneTests : SceneTest
 {
-    private void changeSceneAt(float threshold, bool positiveBounds)
+    [Theory]
+    [InlineData(0, true, 10, 0)]
+    [InlineData(80, false, 70, 80)]
+    public void loadsSceneOnceStatReachesThreshold(float threshold, bool positiveBounds, float before, float reached)
     {
         StatChangeScene changeScene = player.AddComponent<StatChangeScene>();
         changeScene.stats = stats;
@@ -232,26 +235,10 @@ public class StatChangeSceneTests : SceneTest
         changeScene.positiveBounds = positiveBounds;
         changeScene.sceneToLoad = "GameOver";
         Host.RunFrame(0.5f);
-    }
-
-    [Fact]
-    public void loadsSceneAtThreshold()
-    {
-        changeSceneAt(0, true);
-        stat("health").value = 10;
+        stat("health").value = before;
         Assert.Equal("Test", SceneManager.GetActiveScene().name);
-        stat("health").value = 0;
+        stat("health").value = reached;
         Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
         Assert.False(StatCollection.collections.ContainsKey("player"));
-    }
-
-    [Fact]
-    public void positiveBoundsFalseLoadsAtOrAboveThreshold()
-    {
-        changeSceneAt(80, false);
-        stat("health").value = 70;
-        Assert.Equal("Test", SceneManager.GetActiveScene().name);
-        stat("health").value = 80;
-        Assert.Equal("GameOver", SceneManager.GetActiveScene().name);
     }
 }
