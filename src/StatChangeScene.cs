@@ -33,7 +33,7 @@ public class StatChangeScene : MonoBehaviour
     {
         if (!didInit)
         {
-            // Subscribed only once, and the handler is never unsubscribed.
+            // Subscribed only once; OnDestroy unsubscribes.
             stats.getStatObject(focusedStatId).listener += onStatUpdate;
             didInit = true;
         }
@@ -43,6 +43,11 @@ public class StatChangeScene : MonoBehaviour
     void Update()
     {
 
+    }
+
+    void OnDestroy()
+    {
+        stats.getStatObject(focusedStatId).listener -= onStatUpdate;
     }
 
     void onStatUpdate(float newVal, float oldVal, ClampedFloatStat stat)

@@ -22,6 +22,11 @@ public class StatLink : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        stats.getStatObject(focusedStatId).listener -= onStatUpdate;
+    }
+
 
     //We store a few variables to track for recursive calls. If we detect weirdness, log a warning.
     private int lastUpdate = 0;

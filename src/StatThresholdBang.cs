@@ -61,6 +61,9 @@ public class StatThresholdBang : Banger
             bangIsPending = false;
         }
     }
+    private void OnDestroy () {
+        stats.getStatObject(focusedStatId).listener -= new ClampedFloatUpdated(this.onStatUpdate);
+    }
 
     private void onStatUpdate (float newVal, float oldVal, ClampedFloatStat stat) {
         bool isAtThreshold;
