@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using static ClampedFloatStat;
 /// <summary>
 /// This class produces `bang` events when the specified stat reaches the specified threshold.
 /// </summary>
@@ -45,7 +44,7 @@ public class StatThresholdBang : Banger
         if (didInit == false) {
             // Subscribing in Start lets the collection finish Awake first; getStatObject still
             // initialises it on demand if not.
-            stats.getStatObject(focusedStatId).listener += new ClampedFloatUpdated(this.onStatUpdate);
+            stats.getStatObject(focusedStatId).listener += onStatUpdate;
             didInit = true;
         }
     }
@@ -62,7 +61,7 @@ public class StatThresholdBang : Banger
         }
     }
     private void OnDestroy () {
-        stats.getStatObject(focusedStatId).listener -= new ClampedFloatUpdated(this.onStatUpdate);
+        stats.getStatObject(focusedStatId).listener -= onStatUpdate;
     }
 
     private void onStatUpdate (float newVal, float oldVal, ClampedFloatStat stat) {
